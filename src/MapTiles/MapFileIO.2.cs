@@ -1,0 +1,156 @@
+using System;
+using System.Linq;
+using System.IO;
+
+namespace MapTiles
+{
+    public partial class MapFileIO
+    {
+        /// <summary>
+        /// Writes Width and Height, then 3 bytes per cell (Attributes, PrimaryCode). Section sizes
+        /// are not written, yet the cell order below depends on them.
+        /// </summary>
+        static public void SaveMap(String path, TileGrid grid)
+        {
+            FileStream stream = new FileStream(path, FileMode.Create);
+            BinaryWriter writer = new BinaryWriter(stream);
+            writer.Write(grid.Width());
+            writer.Write(grid.Height());
+            // The order is section row, section column, cell row, cell column, so cells are not in
+            // plain map-row order.
+            for (Int32 k = 0; k < grid.SectionRows(); ++k)
+            {
+                for (Int32 l = 0; l < grid.SectionColumns(); ++l)
+                {
+                    for (Int32 m = 0; m < grid.SectionHeight(); ++m)
+                    {
+                        for (Int32 n = 0; n < grid.SectionWidth(); ++n)
+                        {
+                            Tile tile = grid.GetTile(l, k, n, m);
+                            // A missing tile still takes 3 zero bytes, which keeps every cell at a
+                            // fixed position.
+                            if (tile == null)
+                            {
+                                writer.Write((Int16)0);
+                                writer.Write((Byte)0);
+                            }
+                            else
+                            {
+                                writer.Write(tile.Attributes);
+                                writer.Write(tile.PrimaryCode);
+                            }
+                        }
+                    }
+                }
+            }
+            writer.Close();
+            stream.Close();
+        }
+        /// <summary>
+        /// Packs bit 7 of every tile pixel (2 by 2 per tile) into a bit mask, preceded by the mask
+        /// width and height in pixels.
+        /// </summary>
+        static public void ExportBlockFile(String path, TileGrid grid)
+        {
+            try
+            {
+                // Integer division means pixels past the last full byte are not written. For
+                // example, 5 by 5 tiles give 10 by 10 = 100 pixels and 12 bytes.
+                Int32 count = grid.Width() * 2 * grid.Height() * 2 / 8;
+                Byte[] bits = new Byte[count];
+                for (Int32 i = 0; i < count; ++i)
+                {
+                    Byte value = 0;
+                    for (Int32 bit = 0; bit < 8; ++bit)
+                    {
+                        // The first pixel of each group of eight lands in the most significant
+                        // bit; high bits 1,0,0,0,0,0,0,1 pack to 0x81.
+                        value = (Byte)(value | (Byte)((grid.Accessor()[i * 8 + bit] & 128) >> bit));
+                    }
+                    bits[i] = value;
+                }
+                // The file is opened only after packing, so a failure while packing leaves an
+                // existing file untouched.
+                FileStream stream = new FileStream(path, FileMode.Create);
+                BinaryWriter writer = new BinaryWriter(stream);
+                writer.Write(grid.Width() * 2);
+                writer.Write(grid.Height() * 2);
+                writer.Write(bits);
+                writer.Close();
+                stream.Close();
+            }
+            catch (Exception ex)
+            {
+                // Errors are shown to the user and not rethrown, so the caller cannot tell that
+                // the export failed.
+                System.Windows.Forms.MessageBox.Show(String.Concat("Failed to generate .blk file: ", ex.Message));
+            }
+        }
+        static public void SaveMapBinary(String path, TileGrid grid)
+        {
+            FileStream stream = new FileStream(path, FileMode.Create);
+            BinaryWriter writer = new BinaryWriter(stream);
+            // Written first; ReadHeader reads it back as Format.
+            writer.Write(780627);
+            writer.Write(grid.Width());
+            writer.Write(grid.Height());
+            writer.Write(grid.SectionWidth());
+            writer.Write(grid.SectionHeight());
+            // Bytes per tile record, matching ReadTile.
+            Int32 j = 15;
+            Int32 k = j * (grid.SectionWidth() * grid.SectionHeight());
+            Int32 l = grid.SectionRows() * grid.SectionColumns();
+            // The first data offset follows the 20-byte header and the 4-byte-per-section table.
+            // With 12 sections of 256 cells, the first is at 68 and the next at 68 + 3840 = 3908.
+            Int32 m = (Int32)(20 + l * 4);
+            for (Int32 n = 0; n < grid.SectionRows(); ++n)
+            {
+                for (Int32 o = 0; o < grid.SectionColumns(); ++o)
+                {
+                    // A section counts as present only if its top-left tile exists. The data loop
+                    // below must use the same test and order, or the offsets point at the wrong
+                    // records.
+                    if (grid.GetTile(o, n, 0, 0) == null)
+                    {
+                        writer.Write(0);
+                    }
+                    else
+                    {
+                        writer.Write(m);
+                        m += k;
+                    }
+                }
+            }
+            for (Int32 p = 0; p < grid.SectionRows(); ++p)
+            {
+                for (Int32 r = 0; r < grid.SectionColumns(); ++r)
+                {
+                    if (grid.GetTile(r, p, 0, 0) != null)
+                    {
+                        for (Int32 s = 0; s < grid.SectionHeight(); ++s)
+                        {
+                            for (Int32 u = 0; u < grid.SectionWidth(); ++u)
+                            {
+                                // Every tile of a present section is dereferenced, so a null one
+                                // throws NullReferenceException partway through the file.
+                                Tile tile = grid.GetTile(r, p, u, s);
+                                writer.Write(tile.Id);
+                                writer.Write(tile.SecondaryCode);
+                                writer.Write(tile.Extra);
+                                writer.Write(tile.FillValue);
+                                writer.Write(tile.Attributes);
+                                writer.Write(tile.PrimaryCode);
+                                writer.Write(tile.Pixels[0, 0]);
+                                writer.Write(tile.Pixels[0, 1]);
+                                writer.Write(tile.Pixels[1, 0]);
+                                writer.Write(tile.Pixels[1, 1]);
+                            }
+                        }
+                    }
+                }
+            }
+            writer.Close();
+            stream.Close();
+        }
+    }
+}

@@ -1,0 +1,129 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Drawing.Imaging;
+using System.Windows.Forms;
+
+namespace MapTiles
+{
+    public partial class MapFileIO
+    {
+        /// <summary>
+        /// Reads the sectioned binary layout that SaveMapBinary writes: a 20-byte header, one Int32
+        /// offset per section, then 15-byte tile records.
+        /// </summary>
+        static public TileGrid LoadMap(String path)
+        {
+            FileStream stream = File.OpenRead(path);
+            BinaryReader reader = new BinaryReader(stream);
+            FileHeader header = ReadHeader(reader);
+            TileGrid grid = new TileGrid(header.TotalWidth, header.TotalHeight, header.CellWidth, header.CellHeight);
+            ReadSections(header, grid, reader);
+            reader.Close();
+            stream.Close();
+            System.GC.Collect();
+            return grid;
+        }
+        static private void ReadSections(FileHeader header, TileGrid grid, BinaryReader reader)
+        {
+            // num counts every table entry, zeros included, so each section index stays equal to
+            // its position in the offset table.
+            Int32 num = 0;
+            foreach (Int32 offset in header.Offsets)
+            {
+                // An offset of 0 marks an absent section. No section can start at 0 because the
+                // header occupies the start of the file.
+                if (offset != 0)
+                {
+                    reader.BaseStream.Seek((Int64)offset, SeekOrigin.Begin);
+                    ReadSection(num, grid, reader);
+                }
+                ++num;
+            }
+        }
+        static private FileHeader ReadHeader(BinaryReader reader)
+        {
+            FileHeader header = new FileHeader();
+            reader.BaseStream.Seek(0L, SeekOrigin.Begin);
+            header.Format = reader.ReadInt32();
+            header.TotalWidth = reader.ReadInt32();
+            header.TotalHeight = reader.ReadInt32();
+            header.CellWidth = reader.ReadInt32();
+            header.CellHeight = reader.ReadInt32();
+            // Integer division, and a CellWidth or CellHeight of 0 throws DivideByZeroException.
+            // For example, 64 by 48 tiles in 16 by 16 sections gives 4 columns, 3 rows and 12
+            // offsets.
+            header.Columns = header.TotalWidth / header.CellWidth;
+            header.Rows = header.TotalHeight / header.CellHeight;
+            Int32 num = header.Columns * header.Rows;
+            header.Offsets = new List<Int32>(num);
+            for (Int32 i = 0; i < num; ++i)
+            {
+                Int32 item = reader.ReadInt32();
+                header.Offsets.Add(item);
+            }
+            return header;
+        }
+        static private void ReadSection(Int32 section, TileGrid grid, BinaryReader reader)
+        {
+            // Cells are read row by row within a section, so the writer must emit them in the same
+            // order.
+            for (Int32 i = 0; i < grid.SectionHeight(); ++i)
+            {
+                for (Int32 j = 0; j < grid.SectionWidth(); ++j)
+                {
+                    grid.SetTile(section, j, i, ReadTile(reader));
+                }
+            }
+        }
+        static private Tile ReadTile(BinaryReader reader)
+        {
+            // The field order fixes the 15-byte record: 4 + 1 + 2 + 1 + 2 + 1 + 4 pixel bytes.
+            // Changing it breaks existing files and the record size SaveMapBinary uses.
+            Tile tile = new Tile();
+            tile.Id = reader.ReadInt32();
+            tile.SecondaryCode = reader.ReadByte();
+            tile.Extra = reader.ReadInt16();
+            tile.FillValue = reader.ReadByte();
+            tile.Attributes = reader.ReadInt16();
+            tile.PrimaryCode = reader.ReadByte();
+            tile.Pixels = new Byte[2, 2];
+            tile.Pixels[0, 0] = reader.ReadByte();
+            tile.Pixels[0, 1] = reader.ReadByte();
+            tile.Pixels[1, 0] = reader.ReadByte();
+            tile.Pixels[1, 1] = reader.ReadByte();
+            return tile;
+        }
+        /// <summary>
+        /// Clears bit 7 (the mark bit that is rendered magenta and packed into block files) on
+        /// every pixel of every present tile.
+        /// </summary>
+        static public void ApplyTileMask(TileGrid grid, bool useFillValue)
+        {
+            Int32 num = grid.Width() * grid.Height();
+            for (Int32 i = 0; i < num; ++i)
+            {
+                Tile tile = grid.GetTile(i);
+                if (tile != null)
+                {
+                    // Overwrites all four pixels with FillValue's low 7 bits; FillValue 197 gives
+                    // 69.
+                    if (useFillValue)
+                    {
+                        tile.Pixels[0, 0] = (Byte)(tile.FillValue & 127);
+                        tile.Pixels[0, 1] = (Byte)(tile.FillValue & 127);
+                        tile.Pixels[1, 0] = (Byte)(tile.FillValue & 127);
+                        tile.Pixels[1, 1] = (Byte)(tile.FillValue & 127);
+                    }
+                    else
+                    {
+                        tile.Pixels[0, 0] = (Byte)(tile.Pixels[0, 0] & 127);
+                        tile.Pixels[0, 1] = (Byte)(tile.Pixels[0, 1] & 127);
+                        tile.Pixels[1, 0] = (Byte)(tile.Pixels[1, 0] & 127);
+                        tile.Pixels[1, 1] = (Byte)(tile.Pixels[1, 1] & 127);
+                    }
+                }
+            }
+        }
+    }
+}
