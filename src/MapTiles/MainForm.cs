@@ -324,10 +324,10 @@ namespace MapTiles
                 if (dialog.ShowDialog() == DialogResult.OK)
                 {
                     int oXi, oYi, eXi, eYi;
-                    string oX = dialog.GetFromX;
-                    string oY = dialog.GetFromY;
-                    string eX = dialog.GetToX;
-                    string eY = dialog.GetToY;
+                    string oX = dialog.GetFromX();
+                    string oY = dialog.GetFromY();
+                    string eX = dialog.GetToX();
+                    string eY = dialog.GetToY();
 
                     dialog.Dispose();
 

@@ -14,19 +14,19 @@ namespace MapTiles
         {
             FileStream stream = new FileStream(path, FileMode.Create);
             BinaryWriter writer = new BinaryWriter(stream);
-            writer.Write(grid.Width());
-            writer.Write(grid.Height());
+            writer.Write(grid.Width);
+            writer.Write(grid.Height);
             // The order is section row, section column, cell row, cell column, so cells are not in
             // plain map-row order.
-            for (Int32 k = 0; k < grid.SectionRows(); ++k)
+            for (Int32 k = 0; k < grid.SectionRows; ++k)
             {
-                for (Int32 l = 0; l < grid.SectionColumns(); ++l)
+                for (Int32 l = 0; l < grid.SectionColumns; ++l)
                 {
-                    for (Int32 m = 0; m < grid.SectionHeight(); ++m)
+                    for (Int32 m = 0; m < grid.SectionHeight; ++m)
                     {
-                        for (Int32 n = 0; n < grid.SectionWidth(); ++n)
+                        for (Int32 n = 0; n < grid.SectionWidth; ++n)
                         {
-                            Tile tile = grid.GetTile(l, k, n, m);
+                            Tile tile = grid[l, k, n, m];
                             // A missing tile still takes 3 zero bytes, which keeps every cell at a
                             // fixed position.
                             if (tile == null)
@@ -56,7 +56,7 @@ namespace MapTiles
             {
                 // Integer division means pixels past the last full byte are not written. For
                 // example, 5 by 5 tiles give 10 by 10 = 100 pixels and 12 bytes.
-                Int32 count = grid.Width() * 2 * grid.Height() * 2 / 8;
+                Int32 count = grid.Width * 2 * grid.Height * 2 / 8;
                 Byte[] bits = new Byte[count];
                 for (Int32 i = 0; i < count; ++i)
                 {
@@ -65,7 +65,7 @@ namespace MapTiles
                     {
                         // The first pixel of each group of eight lands in the most significant
                         // bit; high bits 1,0,0,0,0,0,0,1 pack to 0x81.
-                        value = (Byte)(value | (Byte)((grid.Accessor()[i * 8 + bit] & 128) >> bit));
+                        value = (Byte)(value | (Byte)((grid.Accessor[i * 8 + bit] & 128) >> bit));
                     }
                     bits[i] = value;
                 }
@@ -73,8 +73,8 @@ namespace MapTiles
                 // existing file untouched.
                 FileStream stream = new FileStream(path, FileMode.Create);
                 BinaryWriter writer = new BinaryWriter(stream);
-                writer.Write(grid.Width() * 2);
-                writer.Write(grid.Height() * 2);
+                writer.Write(grid.Width * 2);
+                writer.Write(grid.Height * 2);
                 writer.Write(bits);
                 writer.Close();
                 stream.Close();
@@ -92,25 +92,25 @@ namespace MapTiles
             BinaryWriter writer = new BinaryWriter(stream);
             // Written first; ReadHeader reads it back as Format.
             writer.Write(780627);
-            writer.Write(grid.Width());
-            writer.Write(grid.Height());
-            writer.Write(grid.SectionWidth());
-            writer.Write(grid.SectionHeight());
+            writer.Write(grid.Width);
+            writer.Write(grid.Height);
+            writer.Write(grid.SectionWidth);
+            writer.Write(grid.SectionHeight);
             // Bytes per tile record, matching ReadTile.
             Int32 j = 15;
-            Int32 k = j * (grid.SectionWidth() * grid.SectionHeight());
-            Int32 l = grid.SectionRows() * grid.SectionColumns();
+            Int32 k = j * (grid.SectionWidth * grid.SectionHeight);
+            Int32 l = grid.SectionRows * grid.SectionColumns;
             // The first data offset follows the 20-byte header and the 4-byte-per-section table.
             // With 12 sections of 256 cells, the first is at 68 and the next at 68 + 3840 = 3908.
             Int32 m = (Int32)(20 + l * 4);
-            for (Int32 n = 0; n < grid.SectionRows(); ++n)
+            for (Int32 n = 0; n < grid.SectionRows; ++n)
             {
-                for (Int32 o = 0; o < grid.SectionColumns(); ++o)
+                for (Int32 o = 0; o < grid.SectionColumns; ++o)
                 {
                     // A section counts as present only if its top-left tile exists. The data loop
                     // below must use the same test and order, or the offsets point at the wrong
                     // records.
-                    if (grid.GetTile(o, n, 0, 0) == null)
+                    if (grid[o, n, 0, 0] == null)
                     {
                         writer.Write(0);
                     }
@@ -121,19 +121,19 @@ namespace MapTiles
                     }
                 }
             }
-            for (Int32 p = 0; p < grid.SectionRows(); ++p)
+            for (Int32 p = 0; p < grid.SectionRows; ++p)
             {
-                for (Int32 r = 0; r < grid.SectionColumns(); ++r)
+                for (Int32 r = 0; r < grid.SectionColumns; ++r)
                 {
-                    if (grid.GetTile(r, p, 0, 0) != null)
+                    if (grid[r, p, 0, 0] != null)
                     {
-                        for (Int32 s = 0; s < grid.SectionHeight(); ++s)
+                        for (Int32 s = 0; s < grid.SectionHeight; ++s)
                         {
-                            for (Int32 u = 0; u < grid.SectionWidth(); ++u)
+                            for (Int32 u = 0; u < grid.SectionWidth; ++u)
                             {
                                 // Every tile of a present section is dereferenced, so a null one
                                 // throws NullReferenceException partway through the file.
-                                Tile tile = grid.GetTile(r, p, u, s);
+                                Tile tile = grid[r, p, u, s];
                                 writer.Write(tile.Id);
                                 writer.Write(tile.SecondaryCode);
                                 writer.Write(tile.Extra);

@@ -15,10 +15,10 @@ namespace MapTiles
         /// </summary>
         static public TileGrid ExtractTileRegion(TileGrid grid, Int32 fromX, Int32 fromY, Int32 toX, Int32 toY)
         {
-            Int32 fromColumn = (Int32)Math.Floor((Double)fromX / (Double)grid.SectionWidth());
-            Int32 fromRow = (Int32)Math.Floor((Double)fromY / (Double)grid.SectionHeight());
-            Int32 toColumn = (Int32)Math.Ceiling((Double)toX / (Double)grid.SectionWidth());
-            Int32 toRow = (Int32)Math.Ceiling((Double)toY / (Double)grid.SectionHeight());
+            Int32 fromColumn = (Int32)Math.Floor((Double)fromX / (Double)grid.SectionWidth);
+            Int32 fromRow = (Int32)Math.Floor((Double)fromY / (Double)grid.SectionHeight);
+            Int32 toColumn = (Int32)Math.Ceiling((Double)toX / (Double)grid.SectionWidth);
+            Int32 toRow = (Int32)Math.Ceiling((Double)toY / (Double)grid.SectionHeight);
             return CopyRegion(grid, fromColumn, fromRow, toColumn, toRow);
         }
         /// <summary>
@@ -31,16 +31,16 @@ namespace MapTiles
             Int32 rows = toRow - fromRow + 1;
             // The result keeps the source section size, so it is always a whole number of
             // sections.
-            TileGrid result = new TileGrid(columns * grid.SectionWidth(), rows * grid.SectionHeight(), grid.SectionWidth(), grid.SectionHeight());
+            TileGrid result = new TileGrid(columns * grid.SectionWidth, rows * grid.SectionHeight, grid.SectionWidth, grid.SectionHeight);
             for (Int32 column = 0; column < columns; ++column)
             {
                 for (Int32 row = 0; row < rows; ++row)
                 {
-                    for (Int32 x = 0; x < grid.SectionWidth(); ++x)
+                    for (Int32 x = 0; x < grid.SectionWidth; ++x)
                     {
-                        for (Int32 y = 0; y < grid.SectionHeight(); ++y)
+                        for (Int32 y = 0; y < grid.SectionHeight; ++y)
                         {
-                            result.SetTile(column, row, x, y, grid.GetTile(fromColumn + column, fromRow + row, x, y));
+                            result[column, row, x, y] = grid[fromColumn + column, fromRow + row, x, y];
                         }
                     }
                 }
@@ -51,10 +51,10 @@ namespace MapTiles
         {
             // A capacity of 256 covers every byte value.
             List<Byte> codes = new List<Byte>(256);
-            Int32 count = grid.Width() * grid.Height();
+            Int32 count = grid.Width * grid.Height;
             for (Int32 i = 0; i < count; ++i)
             {
-                Tile tile = grid.GetTile(i);
+                Tile tile = grid[i];
                 // Code 0 is never listed. Each code appears once, and the list is sorted
                 // ascending.
                 if (tile != null && !codes.Contains(tile.PrimaryCode) && tile.PrimaryCode != 0)
@@ -68,10 +68,10 @@ namespace MapTiles
         static public List<Byte> CollectSecondaryCodes(TileGrid grid)
         {
             List<Byte> codes = new List<Byte>(256);
-            Int32 count = grid.Width() * grid.Height();
+            Int32 count = grid.Width * grid.Height;
             for (Int32 i = 0; i < count; ++i)
             {
-                Tile tile = grid.GetTile(i);
+                Tile tile = grid[i];
                 // The same rules as CollectPrimaryCodes apply: 0 is skipped and there are no
                 // duplicates.
                 if (tile != null && !codes.Contains(tile.SecondaryCode) && tile.SecondaryCode != 0)
@@ -89,14 +89,14 @@ namespace MapTiles
         {
             // Rgb555 has no alpha channel, so alpha only takes effect when useAlpha is set.
             PixelFormat format = useAlpha ? PixelFormat.Format32bppArgb : PixelFormat.Format16bppRgb555;
-            Bitmap bitmap = new Bitmap(grid.Width() * 2, grid.Height() * 2, format);
-            for (Int32 y = 0; y < grid.Height(); ++y)
+            Bitmap bitmap = new Bitmap(grid.Width * 2, grid.Height * 2, format);
+            for (Int32 y = 0; y < grid.Height; ++y)
             {
-                for (Int32 x = 0; x < grid.Width(); ++x)
+                for (Int32 x = 0; x < grid.Width; ++x)
                 {
                     Int32 pixelX = x * 2;
                     Int32 pixelY = y * 2;
-                    Tile tile = grid.GetTile(x, y);
+                    Tile tile = grid[x, y];
                     // This is the colour for a missing tile; present tiles replace it below.
                     Color color = colored ? Color.DarkBlue : Color.Red;
                     if (tile != null)
@@ -157,11 +157,11 @@ namespace MapTiles
         /// </summary>
         static public Int32 ReplacePrimaryCode(TileGrid grid, Byte oldCode, Byte newCode)
         {
-            Int32 count = grid.Width() * grid.Height();
+            Int32 count = grid.Width * grid.Height;
             Int32 replaced = 0;
             for (Int32 i = 0; i < count; ++i)
             {
-                Tile tile = grid.GetTile(i);
+                Tile tile = grid[i];
                 if (tile != null && tile.PrimaryCode == oldCode)
                 {
                     tile.PrimaryCode = newCode;
@@ -172,11 +172,11 @@ namespace MapTiles
         }
         static public Int32 ReplaceSecondaryCode(TileGrid grid, Byte oldCode, Byte newCode)
         {
-            Int32 count = grid.Width() * grid.Height();
+            Int32 count = grid.Width * grid.Height;
             Int32 replaced = 0;
             for (Int32 i = 0; i < count; ++i)
             {
-                Tile tile = grid.GetTile(i);
+                Tile tile = grid[i];
                 if (tile != null && tile.SecondaryCode == oldCode)
                 {
                     tile.SecondaryCode = newCode;

@@ -68,11 +68,11 @@ namespace MapTiles
         {
             // Cells are read row by row within a section, so the writer must emit them in the same
             // order.
-            for (Int32 i = 0; i < grid.SectionHeight(); ++i)
+            for (Int32 i = 0; i < grid.SectionHeight; ++i)
             {
-                for (Int32 j = 0; j < grid.SectionWidth(); ++j)
+                for (Int32 j = 0; j < grid.SectionWidth; ++j)
                 {
-                    grid.SetTile(section, j, i, ReadTile(reader));
+                    grid[section, j, i] = ReadTile(reader);
                 }
             }
         }
@@ -100,10 +100,10 @@ namespace MapTiles
         /// </summary>
         static public void ApplyTileMask(TileGrid grid, bool useFillValue)
         {
-            Int32 num = grid.Width() * grid.Height();
+            Int32 num = grid.Width * grid.Height;
             for (Int32 i = 0; i < num; ++i)
             {
-                Tile tile = grid.GetTile(i);
+                Tile tile = grid[i];
                 if (tile != null)
                 {
                     // Overwrites all four pixels with FillValue's low 7 bits; FillValue 197 gives
