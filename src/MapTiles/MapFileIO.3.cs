@@ -9,16 +9,16 @@ namespace MapTiles
     public partial class MapFileIO
     {
         /// <summary>
-        /// Converts tile coordinates to whole sections, rounding the start down and the end up;
-        /// both are then inclusive. With 16-wide sections, fromX 20 and toX 40 give columns 1 to 3,
-        /// which is tiles 16 to 63.
+        /// Converts tile coordinates to the whole sections that hold them, rounding both down;
+        /// both are then inclusive. With 16-wide sections, fromX 20 and toX 40 give columns 1 to 2,
+        /// which is tiles 16 to 47.
         /// </summary>
         static public TileGrid ExtractTileRegion(TileGrid grid, Int32 fromX, Int32 fromY, Int32 toX, Int32 toY)
         {
             Int32 fromColumn = (Int32)Math.Floor((Double)fromX / (Double)grid.SectionWidth);
             Int32 fromRow = (Int32)Math.Floor((Double)fromY / (Double)grid.SectionHeight);
-            Int32 toColumn = (Int32)Math.Ceiling((Double)toX / (Double)grid.SectionWidth);
-            Int32 toRow = (Int32)Math.Ceiling((Double)toY / (Double)grid.SectionHeight);
+            Int32 toColumn = (Int32)Math.Floor((Double)toX / (Double)grid.SectionWidth);
+            Int32 toRow = (Int32)Math.Floor((Double)toY / (Double)grid.SectionHeight);
             return CopyRegion(grid, fromColumn, fromRow, toColumn, toRow);
         }
         /// <summary>
