@@ -29,6 +29,11 @@ namespace MapTiles.Tests
             return grid;
         }
 
+        private static Object[] Fields(Tile tile)
+        {
+            return new Object[] { tile.Id, tile.SecondaryCode, tile.Extra, tile.FillValue, tile.Attributes, tile.PrimaryCode };
+        }
+
         [Fact]
         public void LoadMapReadsSectionsAndLeavesAbsentOnesEmpty()
         {
@@ -55,7 +60,7 @@ namespace MapTiles.Tests
             Assert.Null(grid[0, 0]);
             Assert.Null(grid[1, 1]);
             Tile tile = grid[3, 1];
-            Assert.Equal(new Object[] { 103, (Byte)7, (Int16)(-3), (Byte)9, (Int16)513, (Byte)23 }, new Object[] { tile.Id, tile.SecondaryCode, tile.Extra, tile.FillValue, tile.Attributes, tile.PrimaryCode });
+            Assert.Equal(new Object[] { 103, (Byte)7, (Int16)(-3), (Byte)9, (Int16)513, (Byte)23 }, Fields(tile));
             Assert.Equal(new Byte[,] { { 1, 2 }, { 3, 4 } }, tile.Pixels);
             Assert.Equal(101, grid[3, 0].Id);
             Assert.Equal(102, grid[2, 1].Id);
@@ -82,7 +87,7 @@ namespace MapTiles.Tests
                 }
                 Tile a = grid[i];
                 Tile b = loaded[i];
-                Assert.Equal(new Object[] { a.Id, a.SecondaryCode, a.Extra, a.FillValue, a.Attributes, a.PrimaryCode }, new Object[] { b.Id, b.SecondaryCode, b.Extra, b.FillValue, b.Attributes, b.PrimaryCode });
+                Assert.Equal(Fields(a), Fields(b));
                 Assert.Equal(a.Pixels, b.Pixels);
             }
         }
