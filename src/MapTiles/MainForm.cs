@@ -258,10 +258,13 @@ namespace MapTiles
 
         private void button10_Click(object sender, EventArgs e)
         {
-            MapFileIO.ApplyTileMask(myTopMap,false);
-            // Unlike the replace handlers, this redraws at once.
-            this.updateMap();
-            MessageBox.Show("Blocking tiles removed");
+            if (this.myTopMap != null)
+            {
+                MapFileIO.ApplyTileMask(myTopMap,false);
+                // Unlike the replace handlers, this redraws at once.
+                this.updateMap();
+                MessageBox.Show("Blocking tiles removed");
+            }
         }
 
         private void button7_Click(object sender, EventArgs e)
@@ -389,6 +392,7 @@ namespace MapTiles
                     this.updateMap();
                     MessageBox.Show("Map Cropped");
                 }
+                else dialog.Dispose();
             }
         }
 
@@ -715,7 +719,9 @@ namespace MapTiles
                                 new Rectangle(xStart, yStart, zoomedXView, zoomedYView),
                                 GraphicsUnit.Pixel);
 			
+            Image previous = picMainView.Image;
             picMainView.Image = temp;
+            if (previous != null) previous.Dispose();
 			tempGraph.Dispose();
 			picMainView.Refresh();
 		}
@@ -726,14 +732,17 @@ namespace MapTiles
 		/// </summary>
 		private void moveNavigationRectangle(MouseEventArgs e)
 		{
-		    	//resetting the image
+		    	//resetting the image, releasing the previous outlined copy
+			Image previous = picThumbNavigator.Image;
 			picThumbNavigator.Image = new Bitmap(thumbImg);
+			if (previous != thumbImg) previous.Dispose();
 
             //correcting a round problem	    
-		    int zoomedX = (int)Math.Floor(picThumbNavigator.Width / this.zoomFactor);
-			// The outline is the thumbnail size divided by the zoom: at 2.0 a 146x120 thumbnail
-			// gets a 73x60 outline.
-			int zoomedY = (int)Math.Floor(picThumbNavigator.Height / this.zoomFactor);
+		    int zoomedX = (int)Math.Floor(picMainView.Width * this.zoomFactor * picThumbNavigator.Width / myImg.Width);
+			// The outline is the main view's source area (its size times the zoom) scaled down to
+			// the thumbnail: at 0.5 a 495x443 view over a 512x512 map image gives a 146x120
+			// thumbnail a 70x51 outline.
+			int zoomedY = (int)Math.Floor(picMainView.Height * this.zoomFactor * picThumbNavigator.Height / myImg.Height);
             //setting the upper left coords of the view
             int xStart = e.X - zoomedX / 2;
             int yStart = e.Y - zoomedY / 2;
