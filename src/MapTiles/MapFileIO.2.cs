@@ -12,39 +12,39 @@ namespace MapTiles
         /// </summary>
         static public void SaveMap(String path, TileGrid grid)
         {
-            FileStream stream = new FileStream(path, FileMode.Create);
-            BinaryWriter writer = new BinaryWriter(stream);
-            writer.Write(grid.Width);
-            writer.Write(grid.Height);
-            // The order is section row, section column, cell row, cell column, so cells are not in
-            // plain map-row order.
-            for (Int32 k = 0; k < grid.SectionRows; ++k)
+            using (FileStream stream = new FileStream(path, FileMode.Create))
+            using (BinaryWriter writer = new BinaryWriter(stream))
             {
-                for (Int32 l = 0; l < grid.SectionColumns; ++l)
+                writer.Write(grid.Width);
+                writer.Write(grid.Height);
+                // The order is section row, section column, cell row, cell column, so cells are not in
+                // plain map-row order.
+                for (Int32 k = 0; k < grid.SectionRows; ++k)
                 {
-                    for (Int32 m = 0; m < grid.SectionHeight; ++m)
+                    for (Int32 l = 0; l < grid.SectionColumns; ++l)
                     {
-                        for (Int32 n = 0; n < grid.SectionWidth; ++n)
+                        for (Int32 m = 0; m < grid.SectionHeight; ++m)
                         {
-                            Tile tile = grid[l, k, n, m];
-                            // A missing tile still takes 3 zero bytes, which keeps every cell at a
-                            // fixed position.
-                            if (tile == null)
+                            for (Int32 n = 0; n < grid.SectionWidth; ++n)
                             {
-                                writer.Write((Int16)0);
-                                writer.Write((Byte)0);
-                            }
-                            else
-                            {
-                                writer.Write(tile.Attributes);
-                                writer.Write(tile.PrimaryCode);
+                                Tile tile = grid[l, k, n, m];
+                                // A missing tile still takes 3 zero bytes, which keeps every cell at a
+                                // fixed position.
+                                if (tile == null)
+                                {
+                                    writer.Write((Int16)0);
+                                    writer.Write((Byte)0);
+                                }
+                                else
+                                {
+                                    writer.Write(tile.Attributes);
+                                    writer.Write(tile.PrimaryCode);
+                                }
                             }
                         }
                     }
                 }
             }
-            writer.Close();
-            stream.Close();
         }
         /// <summary>
         /// Packs bit 7 of every tile pixel (2 by 2 per tile) into a bit mask, preceded by the mask
@@ -71,13 +71,13 @@ namespace MapTiles
                 }
                 // The file is opened only after packing, so a failure while packing leaves an
                 // existing file untouched.
-                FileStream stream = new FileStream(path, FileMode.Create);
-                BinaryWriter writer = new BinaryWriter(stream);
-                writer.Write(grid.Width * 2);
-                writer.Write(grid.Height * 2);
-                writer.Write(bits);
-                writer.Close();
-                stream.Close();
+                using (FileStream stream = new FileStream(path, FileMode.Create))
+                using (BinaryWriter writer = new BinaryWriter(stream))
+                {
+                    writer.Write(grid.Width * 2);
+                    writer.Write(grid.Height * 2);
+                    writer.Write(bits);
+                }
             }
             catch (Exception ex)
             {
@@ -88,69 +88,69 @@ namespace MapTiles
         }
         static public void SaveMapBinary(String path, TileGrid grid)
         {
-            FileStream stream = new FileStream(path, FileMode.Create);
-            BinaryWriter writer = new BinaryWriter(stream);
-            // Written first; ReadHeader reads it back as Format.
-            writer.Write(780627);
-            writer.Write(grid.Width);
-            writer.Write(grid.Height);
-            writer.Write(grid.SectionWidth);
-            writer.Write(grid.SectionHeight);
-            // Bytes per tile record, matching ReadTile.
-            Int32 j = 15;
-            Int32 k = j * (grid.SectionWidth * grid.SectionHeight);
-            Int32 l = grid.SectionRows * grid.SectionColumns;
-            // The first data offset follows the 20-byte header and the 4-byte-per-section table.
-            // With 12 sections of 256 cells, the first is at 68 and the next at 68 + 3840 = 3908.
-            Int32 m = (Int32)(20 + l * 4);
-            for (Int32 n = 0; n < grid.SectionRows; ++n)
+            using (FileStream stream = new FileStream(path, FileMode.Create))
+            using (BinaryWriter writer = new BinaryWriter(stream))
             {
-                for (Int32 o = 0; o < grid.SectionColumns; ++o)
+                // Written first; ReadHeader reads it back as Format.
+                writer.Write(780627);
+                writer.Write(grid.Width);
+                writer.Write(grid.Height);
+                writer.Write(grid.SectionWidth);
+                writer.Write(grid.SectionHeight);
+                // Bytes per tile record, matching ReadTile.
+                Int32 j = 15;
+                Int32 k = j * (grid.SectionWidth * grid.SectionHeight);
+                Int32 l = grid.SectionRows * grid.SectionColumns;
+                // The first data offset follows the 20-byte header and the 4-byte-per-section table.
+                // With 12 sections of 256 cells, the first is at 68 and the next at 68 + 3840 = 3908.
+                Int32 m = (Int32)(20 + l * 4);
+                for (Int32 n = 0; n < grid.SectionRows; ++n)
                 {
-                    // A section counts as present only if its top-left tile exists. The data loop
-                    // below must use the same test and order, or the offsets point at the wrong
-                    // records.
-                    if (grid[o, n, 0, 0] == null)
+                    for (Int32 o = 0; o < grid.SectionColumns; ++o)
                     {
-                        writer.Write(0);
-                    }
-                    else
-                    {
-                        writer.Write(m);
-                        m += k;
+                        // A section counts as present only if its top-left tile exists. The data loop
+                        // below must use the same test and order, or the offsets point at the wrong
+                        // records.
+                        if (grid[o, n, 0, 0] == null)
+                        {
+                            writer.Write(0);
+                        }
+                        else
+                        {
+                            writer.Write(m);
+                            m += k;
+                        }
                     }
                 }
-            }
-            for (Int32 p = 0; p < grid.SectionRows; ++p)
-            {
-                for (Int32 r = 0; r < grid.SectionColumns; ++r)
+                for (Int32 p = 0; p < grid.SectionRows; ++p)
                 {
-                    if (grid[r, p, 0, 0] != null)
+                    for (Int32 r = 0; r < grid.SectionColumns; ++r)
                     {
-                        for (Int32 s = 0; s < grid.SectionHeight; ++s)
+                        if (grid[r, p, 0, 0] != null)
                         {
-                            for (Int32 u = 0; u < grid.SectionWidth; ++u)
+                            for (Int32 s = 0; s < grid.SectionHeight; ++s)
                             {
-                                // Every tile of a present section is dereferenced, so a null one
-                                // throws NullReferenceException partway through the file.
-                                Tile tile = grid[r, p, u, s];
-                                writer.Write(tile.Id);
-                                writer.Write(tile.SecondaryCode);
-                                writer.Write(tile.Extra);
-                                writer.Write(tile.FillValue);
-                                writer.Write(tile.Attributes);
-                                writer.Write(tile.PrimaryCode);
-                                writer.Write(tile.Pixels[0, 0]);
-                                writer.Write(tile.Pixels[0, 1]);
-                                writer.Write(tile.Pixels[1, 0]);
-                                writer.Write(tile.Pixels[1, 1]);
+                                for (Int32 u = 0; u < grid.SectionWidth; ++u)
+                                {
+                                    // Every tile of a present section is dereferenced, so a null one
+                                    // throws NullReferenceException partway through the file.
+                                    Tile tile = grid[r, p, u, s];
+                                    writer.Write(tile.Id);
+                                    writer.Write(tile.SecondaryCode);
+                                    writer.Write(tile.Extra);
+                                    writer.Write(tile.FillValue);
+                                    writer.Write(tile.Attributes);
+                                    writer.Write(tile.PrimaryCode);
+                                    writer.Write(tile.Pixels[0, 0]);
+                                    writer.Write(tile.Pixels[0, 1]);
+                                    writer.Write(tile.Pixels[1, 0]);
+                                    writer.Write(tile.Pixels[1, 1]);
+                                }
                             }
                         }
                     }
                 }
             }
-            writer.Close();
-            stream.Close();
         }
     }
 }

@@ -149,6 +149,7 @@ namespace MapTiles
             // Private bytes are divided down to whole megabytes and truncated; 157,286,400 bytes
             // prints 150.
             Console.Out.WriteLine(String.Concat(new Object[] { "==> Mem Status [", label, "] ", process.PrivateMemorySize64 / 1048576L, "Mb" }));
+            process.Dispose();
         }
         /// <summary>
         /// Returns the number of tiles changed. Code 0 can be replaced here even though

@@ -14,15 +14,15 @@ namespace MapTiles
         /// </summary>
         static public TileGrid LoadMap(String path)
         {
-            FileStream stream = File.OpenRead(path);
-            BinaryReader reader = new BinaryReader(stream);
-            FileHeader header = ReadHeader(reader);
-            TileGrid grid = new TileGrid(header.TotalWidth, header.TotalHeight, header.CellWidth, header.CellHeight);
-            ReadSections(header, grid, reader);
-            reader.Close();
-            stream.Close();
-            System.GC.Collect();
-            return grid;
+            using (FileStream stream = File.OpenRead(path))
+            using (BinaryReader reader = new BinaryReader(stream))
+            {
+                FileHeader header = ReadHeader(reader);
+                TileGrid grid = new TileGrid(header.TotalWidth, header.TotalHeight, header.CellWidth, header.CellHeight);
+                ReadSections(header, grid, reader);
+                System.GC.Collect();
+                return grid;
+            }
         }
         static private void ReadSections(FileHeader header, TileGrid grid, BinaryReader reader)
         {
