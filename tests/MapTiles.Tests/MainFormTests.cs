@@ -5,6 +5,9 @@ using System.Windows.Forms;
 using MapTiles;
 using Xunit;
 
+// Mono's Windows Forms crashes when forms are made on two threads at once.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace MapTiles.Tests
 {
     public class MainFormTests
