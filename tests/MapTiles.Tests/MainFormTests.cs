@@ -49,6 +49,7 @@ namespace MapTiles.Tests
                     }
                 }
                 // At zoom 0.2 the main view shows a fifth of its width of the 256-pixel map image.
+                // The outline is drawn one pixel inside its area on each side, hence the 2.
                 Double shown = view.Width * 0.2 / 256;
                 Assert.InRange((right - left + 2) / (Double)thumb.Width, shown - 0.02, shown + 0.02);
             }
