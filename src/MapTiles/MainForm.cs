@@ -191,7 +191,7 @@ namespace MapTiles
 		    else MessageBox.Show("No map currently loaded");
 		}
 		
-		void Button2Click(object sender, EventArgs e)
+		void BtnRefreshMapClick(object sender, EventArgs e)
 		{
 		    this.updateMap();
 		}
@@ -200,7 +200,7 @@ namespace MapTiles
 		/// Handles the "List refered areas" button and does nothing without a map. Codes are listed
 		/// one per line, in the order CollectPrimaryCodes returns them.
 		/// </summary>
-		private void button1_Click(object sender, EventArgs e)
+		private void BtnListAreasClick(object sender, EventArgs e)
         {
             if (this.myTopMap != null)
             {
@@ -227,7 +227,7 @@ namespace MapTiles
         /// still goes on with the text it holds, and empty text fails parsing. Byte.TryParse
         /// accepts only 0 to 255, so 256 or -1 is rejected.
         /// </summary>
-        private void button3_Click(object sender, EventArgs e)
+        private void BtnReplaceAreaClick(object sender, EventArgs e)
         {
             if (this.myTopMap != null)
             {
@@ -256,7 +256,7 @@ namespace MapTiles
             }
         }
 
-        private void button10_Click(object sender, EventArgs e)
+        private void BtnRemoveBlockingClick(object sender, EventArgs e)
         {
             if (this.myTopMap != null)
             {
@@ -267,7 +267,7 @@ namespace MapTiles
             }
         }
 
-        private void button7_Click(object sender, EventArgs e)
+        private void BtnListTexturesClick(object sender, EventArgs e)
         {
             if (this.myTopMap != null)
             {
@@ -292,7 +292,7 @@ namespace MapTiles
         /// <summary>
         /// Handles "Replace Texture" with the same parsing rules as area replacement and no redraw.
         /// </summary>
-        private void button8_Click(object sender, EventArgs e)
+        private void BtnReplaceTextureClick(object sender, EventArgs e)
         {
             if (this.myTopMap != null)
             {
@@ -319,7 +319,7 @@ namespace MapTiles
             }
         }
 
-        private void button9_Click(object sender, EventArgs e)
+        private void BtnCropMapClick(object sender, EventArgs e)
         {
             if (this.myTopMap != null)
             {
@@ -396,7 +396,7 @@ namespace MapTiles
             }
         }
 
-        private void button11_Click(object sender, EventArgs e)
+        private void BtnDonateClick(object sender, EventArgs e)
         {
             string donationLink = "http://velvavex.net";
             Process.Start(donationLink);
@@ -458,8 +458,8 @@ namespace MapTiles
             this.picThumbNavigator.Size = new Size(146, 120);
             this.picThumbNavigator.TabIndex = 0;
             this.picThumbNavigator.TabStop = false;
-            this.picThumbNavigator.MouseMove += new MouseEventHandler(this.PictureBox1MouseMove);
-            this.picThumbNavigator.MouseClick += new MouseEventHandler(this.PictureBox1MouseClick);
+            this.picThumbNavigator.MouseMove += new MouseEventHandler(this.PicThumbNavigatorMouseMove);
+            this.picThumbNavigator.MouseClick += new MouseEventHandler(this.PicThumbNavigatorMouseClick);
             this.picMainView.BackColor = Color.White;
             this.picMainView.BorderStyle = BorderStyle.FixedSingle;
             this.picMainView.Location = new Point(12, 12);
@@ -483,7 +483,7 @@ namespace MapTiles
             this.trbZoomFactor.TabIndex = 3;
             this.trbZoomFactor.TickFrequency = 5;
             this.trbZoomFactor.Value = 10;
-            this.trbZoomFactor.ValueChanged += new EventHandler(this.HScrollBar1ValueChanged);
+            this.trbZoomFactor.ValueChanged += new EventHandler(this.TrbZoomFactorValueChanged);
             this.panel1.BorderStyle = BorderStyle.FixedSingle;
             this.panel1.Controls.Add(this.checkDisplaySafeZone);
             this.panel1.Controls.Add(this.checkDisplayHeight);
@@ -537,7 +537,7 @@ namespace MapTiles
             this.button3.TabIndex = 9;
             this.button3.Text = "Refresh Map";
             this.button3.UseVisualStyleBackColor = true;
-            this.button3.Click += new EventHandler(this.Button2Click);
+            this.button3.Click += new EventHandler(this.BtnRefreshMapClick);
             this.labelSectionSizeValue.AutoSize = true;
             this.labelSectionSizeValue.Location = new Point(63, 18);
             this.labelSectionSizeValue.Name = "labelSectionSizeValue";
@@ -587,35 +587,35 @@ namespace MapTiles
             this.button10.TabIndex = 14;
             this.button10.Text = "Remove blocking";
             this.button10.UseVisualStyleBackColor = true;
-            this.button10.Click += new EventHandler(this.button10_Click);
+            this.button10.Click += new EventHandler(this.BtnRemoveBlockingClick);
             this.button8.Location = new Point(17, 104);
             this.button8.Name = "button8";
             this.button8.Size = new Size(111, 23);
             this.button8.TabIndex = 13;
             this.button8.Text = "Replace Texture";
             this.button8.UseVisualStyleBackColor = true;
-            this.button8.Click += new EventHandler(this.button8_Click);
+            this.button8.Click += new EventHandler(this.BtnReplaceTextureClick);
             this.button7.Location = new Point(17, 75);
             this.button7.Name = "button7";
             this.button7.Size = new Size(111, 23);
             this.button7.TabIndex = 12;
             this.button7.Text = "List refered textures";
             this.button7.UseVisualStyleBackColor = true;
-            this.button7.Click += new EventHandler(this.button7_Click);
+            this.button7.Click += new EventHandler(this.BtnListTexturesClick);
             this.button6.Location = new Point(17, 37);
             this.button6.Name = "button6";
             this.button6.Size = new Size(111, 23);
             this.button6.TabIndex = 11;
             this.button6.Text = "Replace area";
             this.button6.UseVisualStyleBackColor = true;
-            this.button6.Click += new EventHandler(this.button3_Click);
+            this.button6.Click += new EventHandler(this.BtnReplaceAreaClick);
             this.button5.Location = new Point(17, 8);
             this.button5.Name = "button5";
             this.button5.Size = new Size(111, 23);
             this.button5.TabIndex = 10;
             this.button5.Text = "List refered areas";
             this.button5.UseVisualStyleBackColor = true;
-            this.button5.Click += new EventHandler(this.button1_Click);
+            this.button5.Click += new EventHandler(this.BtnListAreasClick);
             this.label1.AutoSize = true;
             this.label1.Location = new Point(63, 18);
             this.label1.Name = "label1";
@@ -632,7 +632,7 @@ namespace MapTiles
             this.button9.TabIndex = 11;
             this.button9.Text = "Crop Map";
             this.button9.UseVisualStyleBackColor = true;
-            this.button9.Click += new EventHandler(this.button9_Click);
+            this.button9.Click += new EventHandler(this.BtnCropMapClick);
             this.donate.Location = new Point(432, 464);
             this.donate.Name = "button11";
             this.donate.Size = new Size(75, 23);
@@ -640,7 +640,7 @@ namespace MapTiles
             this.donate.Text = "DONATE";
             this.donate.BackColor = Color.DarkRed;
             this.donate.ForeColor = Color.White;
-            this.donate.Click += new EventHandler(this.button11_Click);
+            this.donate.Click += new EventHandler(this.BtnDonateClick);
             this.AutoScaleDimensions = new SizeF(6F, 13F);
             this.AutoScaleMode = AutoScaleMode.Font;
             this.ClientSize = new Size(671, 496);
@@ -674,7 +674,7 @@ namespace MapTiles
         }
 
 
-        private void HScrollBar1ValueChanged(object sender, EventArgs e)
+        private void TrbZoomFactorValueChanged(object sender, EventArgs e)
 		{
 			// Only the zoom value changes; nothing is redrawn until the thumbnail is next moved
 			// over or clicked. A value of 5 gives 0.5.
@@ -776,7 +776,7 @@ namespace MapTiles
 
         
 		#region 
-		void PictureBox1MouseMove(object sender, MouseEventArgs e)
+		void PicThumbNavigatorMouseMove(object sender, MouseEventArgs e)
 		{
 		    // The thumbnail is set only once a map image exists, so this guard keeps navigation
 		    // from running on null images.
@@ -786,7 +786,7 @@ namespace MapTiles
 		    }
 		}
 		
-		void PictureBox1MouseClick(object sender, MouseEventArgs e)
+		void PicThumbNavigatorMouseClick(object sender, MouseEventArgs e)
 		{
 		    if(this.picThumbNavigator.Image != null )
 		    {
