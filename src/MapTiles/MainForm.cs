@@ -160,8 +160,7 @@ namespace MapTiles
 		                                            };
 		        if (saveFileDialog.ShowDialog() == DialogResult.OK)
 		        {
-		            // The .atr file is written through MapFileIO.SaveMap.
-		            MapFileIO.SaveMap(saveFileDialog.FileName, myTopMap);
+		            MapFileIO.ExportAttributeFile(saveFileDialog.FileName, myTopMap);
 		            MessageBox.Show("Atr file saved");
 		        }
 		    }

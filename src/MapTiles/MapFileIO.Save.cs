@@ -10,7 +10,7 @@ namespace MapTiles
         /// Writes Width and Height, then 3 bytes per cell (Attributes, PrimaryCode). Section sizes
         /// are not written, yet the cell order below depends on them.
         /// </summary>
-        static public void SaveMap(String path, TileGrid grid)
+        static public void ExportAttributeFile(String path, TileGrid grid)
         {
             using (FileStream stream = new FileStream(path, FileMode.Create))
             using (BinaryWriter writer = new BinaryWriter(stream))
@@ -19,15 +19,15 @@ namespace MapTiles
                 writer.Write(grid.Height);
                 // The order is section row, section column, cell row, cell column, so cells are not in
                 // plain map-row order.
-                for (Int32 k = 0; k < grid.SectionRows; ++k)
+                for (Int32 sectionRow = 0; sectionRow < grid.SectionRows; ++sectionRow)
                 {
-                    for (Int32 l = 0; l < grid.SectionColumns; ++l)
+                    for (Int32 sectionColumn = 0; sectionColumn < grid.SectionColumns; ++sectionColumn)
                     {
-                        for (Int32 m = 0; m < grid.SectionHeight; ++m)
+                        for (Int32 cellRow = 0; cellRow < grid.SectionHeight; ++cellRow)
                         {
-                            for (Int32 n = 0; n < grid.SectionWidth; ++n)
+                            for (Int32 cellColumn = 0; cellColumn < grid.SectionWidth; ++cellColumn)
                             {
-                                Tile tile = grid[l, k, n, m];
+                                Tile tile = grid[sectionColumn, sectionRow, cellColumn, cellRow];
                                 // A missing tile still takes 3 zero bytes, which keeps every cell at a
                                 // fixed position.
                                 if (tile == null)
@@ -65,7 +65,7 @@ namespace MapTiles
                     {
                         // The first pixel of each group of eight lands in the most significant
                         // bit; high bits 1,0,0,0,0,0,0,1 pack to 0x81.
-                        value = (Byte)(value | (Byte)((grid.Accessor[i * 8 + bit] & 128) >> bit));
+                        value = (Byte)(value | ((grid.Accessor[i * 8 + bit] & 128) >> bit));
                     }
                     bits[i] = value;
                 }
@@ -83,7 +83,7 @@ namespace MapTiles
             {
                 // Errors are shown to the user and not rethrown, so the caller cannot tell that
                 // the export failed.
-                System.Windows.Forms.MessageBox.Show(String.Concat("Failed to generate .blk file: ", ex.Message));
+                System.Windows.Forms.MessageBox.Show("Failed to generate .blk file: " + ex.Message);
             }
         }
         static public void SaveMapBinary(String path, TileGrid grid)
@@ -98,43 +98,43 @@ namespace MapTiles
                 writer.Write(grid.SectionWidth);
                 writer.Write(grid.SectionHeight);
                 // Bytes per tile record, matching ReadTile.
-                Int32 j = 15;
-                Int32 k = j * (grid.SectionWidth * grid.SectionHeight);
-                Int32 l = grid.SectionRows * grid.SectionColumns;
+                Int32 recordSize = 15;
+                Int32 sectionBytes = recordSize * (grid.SectionWidth * grid.SectionHeight);
+                Int32 sectionCount = grid.SectionRows * grid.SectionColumns;
                 // The first data offset follows the 20-byte header and the 4-byte-per-section table.
                 // With 12 sections of 256 cells, the first is at 68 and the next at 68 + 3840 = 3908.
-                Int32 m = (Int32)(20 + l * 4);
-                for (Int32 n = 0; n < grid.SectionRows; ++n)
+                Int32 offset = 20 + sectionCount * 4;
+                for (Int32 row = 0; row < grid.SectionRows; ++row)
                 {
-                    for (Int32 o = 0; o < grid.SectionColumns; ++o)
+                    for (Int32 column = 0; column < grid.SectionColumns; ++column)
                     {
                         // A section counts as present only if its top-left tile exists. The data loop
                         // below must use the same test and order, or the offsets point at the wrong
                         // records.
-                        if (grid[o, n, 0, 0] == null)
+                        if (grid[column, row, 0, 0] == null)
                         {
                             writer.Write(0);
                         }
                         else
                         {
-                            writer.Write(m);
-                            m += k;
+                            writer.Write(offset);
+                            offset += sectionBytes;
                         }
                     }
                 }
-                for (Int32 p = 0; p < grid.SectionRows; ++p)
+                for (Int32 row = 0; row < grid.SectionRows; ++row)
                 {
-                    for (Int32 r = 0; r < grid.SectionColumns; ++r)
+                    for (Int32 column = 0; column < grid.SectionColumns; ++column)
                     {
-                        if (grid[r, p, 0, 0] != null)
+                        if (grid[column, row, 0, 0] != null)
                         {
-                            for (Int32 s = 0; s < grid.SectionHeight; ++s)
+                            for (Int32 cellRow = 0; cellRow < grid.SectionHeight; ++cellRow)
                             {
-                                for (Int32 u = 0; u < grid.SectionWidth; ++u)
+                                for (Int32 cellColumn = 0; cellColumn < grid.SectionWidth; ++cellColumn)
                                 {
                                     // Every tile of a present section is dereferenced, so a null one
                                     // throws NullReferenceException partway through the file.
-                                    Tile tile = grid[r, p, u, s];
+                                    Tile tile = grid[column, row, cellColumn, cellRow];
                                     writer.Write(tile.Id);
                                     writer.Write(tile.SecondaryCode);
                                     writer.Write(tile.Extra);

@@ -93,11 +93,11 @@ namespace MapTiles.Tests
         }
 
         [Fact]
-        public void SaveMapWritesAttributesAndAreaInSectionOrder()
+        public void ExportAttributeFileWritesAttributesAndAreaInSectionOrder()
         {
             TileGrid grid = Grid(4, 2, 2, 2);
             grid[2, 1] = null;
-            MapFileIO.SaveMap(path, grid);
+            MapFileIO.ExportAttributeFile(path, grid);
             using (BinaryReader reader = new BinaryReader(File.OpenRead(path)))
             {
                 Assert.Equal(4, reader.ReadInt32());
