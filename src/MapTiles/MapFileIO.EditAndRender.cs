@@ -195,8 +195,8 @@ namespace MapTiles
             public Int32 Format;
             public Int32 TotalWidth;
             public Int32 TotalHeight;
-            public Int32 CellWidth;
-            public Int32 CellHeight;
+            public Int32 SectionWidth;
+            public Int32 SectionHeight;
             public Int32 Columns;
             public Int32 Rows;
             public List<Int32> Offsets;

@@ -18,7 +18,7 @@ namespace MapTiles
             using (BinaryReader reader = new BinaryReader(stream))
             {
                 FileHeader header = ReadHeader(reader);
-                TileGrid grid = new TileGrid(header.TotalWidth, header.TotalHeight, header.CellWidth, header.CellHeight);
+                TileGrid grid = new TileGrid(header.TotalWidth, header.TotalHeight, header.SectionWidth, header.SectionHeight);
                 ReadSections(header, grid, reader);
                 System.GC.Collect();
                 return grid;
@@ -26,19 +26,19 @@ namespace MapTiles
         }
         static private void ReadSections(FileHeader header, TileGrid grid, BinaryReader reader)
         {
-            // num counts every table entry, zeros included, so each section index stays equal to
+            // Every table entry, zeros included, is counted, so each section index stays equal to
             // its position in the offset table.
-            Int32 num = 0;
+            Int32 section = 0;
             foreach (Int32 offset in header.Offsets)
             {
                 // An offset of 0 marks an absent section. No section can start at 0 because the
                 // header occupies the start of the file.
                 if (offset != 0)
                 {
-                    reader.BaseStream.Seek((Int64)offset, SeekOrigin.Begin);
-                    ReadSection(num, grid, reader);
+                    reader.BaseStream.Seek(offset, SeekOrigin.Begin);
+                    ReadSection(section, grid, reader);
                 }
-                ++num;
+                ++section;
             }
         }
         static private FileHeader ReadHeader(BinaryReader reader)
@@ -48,19 +48,18 @@ namespace MapTiles
             header.Format = reader.ReadInt32();
             header.TotalWidth = reader.ReadInt32();
             header.TotalHeight = reader.ReadInt32();
-            header.CellWidth = reader.ReadInt32();
-            header.CellHeight = reader.ReadInt32();
-            // Integer division, and a CellWidth or CellHeight of 0 throws DivideByZeroException.
+            header.SectionWidth = reader.ReadInt32();
+            header.SectionHeight = reader.ReadInt32();
+            // Integer division; a SectionWidth or SectionHeight of 0 throws DivideByZeroException.
             // For example, 64 by 48 tiles in 16 by 16 sections gives 4 columns, 3 rows and 12
             // offsets.
-            header.Columns = header.TotalWidth / header.CellWidth;
-            header.Rows = header.TotalHeight / header.CellHeight;
-            Int32 num = header.Columns * header.Rows;
-            header.Offsets = new List<Int32>(num);
-            for (Int32 i = 0; i < num; ++i)
+            header.Columns = header.TotalWidth / header.SectionWidth;
+            header.Rows = header.TotalHeight / header.SectionHeight;
+            Int32 count = header.Columns * header.Rows;
+            header.Offsets = new List<Int32>(count);
+            for (Int32 i = 0; i < count; ++i)
             {
-                Int32 item = reader.ReadInt32();
-                header.Offsets.Add(item);
+                header.Offsets.Add(reader.ReadInt32());
             }
             return header;
         }
@@ -100,8 +99,8 @@ namespace MapTiles
         /// </summary>
         static public void ApplyTileMask(TileGrid grid, bool useFillValue)
         {
-            Int32 num = grid.Width * grid.Height;
-            for (Int32 i = 0; i < num; ++i)
+            Int32 count = grid.Width * grid.Height;
+            for (Int32 i = 0; i < count; ++i)
             {
                 Tile tile = grid[i];
                 if (tile != null)
