@@ -103,7 +103,7 @@ namespace MapTiles
                     {
                         if (colored)
                         {
-                            color = tile.HasFlag1() ? Color.DarkGreen : Color.Blue;
+                            color = tile.IsLand() ? Color.DarkGreen : Color.Blue;
                         }
                         else
                         {
@@ -148,7 +148,7 @@ namespace MapTiles
             Process process = Process.GetCurrentProcess();
             // Private bytes are divided down to whole megabytes and truncated; 157,286,400 bytes
             // prints 150.
-            Console.Out.WriteLine(String.Concat(new Object[] { "==> Mem Status [", label, "] ", process.PrivateMemorySize64 / 1048576L, "Mb" }));
+            Console.Out.WriteLine("==> Mem Status [" + label + "] " + process.PrivateMemorySize64 / 1048576L + "Mb");
             process.Dispose();
         }
         /// <summary>

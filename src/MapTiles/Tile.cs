@@ -25,9 +25,9 @@ namespace MapTiles
         }
 
         /// <summary>
-        /// Selects the green colour in coloured renders.
+        /// Flag 1 marks land, which coloured renders draw green; sea is drawn blue.
         /// </summary>
-        public bool HasFlag1()
+        public bool IsLand()
         {
             return (Attributes & 1) == 1;
         }
