@@ -5,25 +5,25 @@ namespace MapTiles
 	/// </summary>
 	public class TileGrid
 	{
-	    private int h;
+	    private int height;
         private int horizontalSectionCount;  // amount of sections on the axe X
-        private int sectionSize;             // width in tiles of a section.
-        private PixelAccessor myTileInfoIterator;
+        private int sectionWidth;            // width in tiles of a section.
+        private PixelAccessor pixelAccessor;
         /// <summary>
-        /// Tiles are stored row by row, w tiles per row, so a world tile (x, y) sits at index x + y
-        /// * w.
+        /// Tiles are stored row by row, width tiles per row, so a world tile (x, y) sits at index
+        /// x + y * width.
         /// </summary>
         private Tile[] tiles;
         private int verticalSectionCount;    // amount of sections on the axe Y
         private int sectionHeight;           // height in tiles of a section.
-        private int w;
+        private int width;
 
 	    /// <summary>
 	    /// Returns the height of the map (in tiles).
 	    /// </summary>
 	    public int Height
 	    {
-	        get { return this.h; }
+	        get { return this.height; }
 	    }
 
 
@@ -41,7 +41,7 @@ namespace MapTiles
 	    /// </summary>
 	    public int SectionWidth
 	    {
-	        get { return this.sectionSize; }
+	        get { return this.sectionWidth; }
 	    }
 
 	    /// <summary>
@@ -69,18 +69,18 @@ namespace MapTiles
 			get
 			{
 				// World row is sectionY * sectionHeight + y and world column is sectionX *
-				// sectionSize + x. With 64x64 sections and w = 256, section (1, 2) tile (3, 5)
+				// sectionWidth + x. With 64x64 sections and width = 256, section (1, 2) tile (3, 5)
 				// gives 133 * 256 + 67 = 34115. x and y are not checked against the section size,
 				// so an oversized x lands in the next section or wraps into the next row.
-				int indexInTileArray = (sectionY * this.sectionHeight + y) * this.w +
-				                       (sectionX * this.sectionSize + x);
+				int indexInTileArray = (sectionY * this.sectionHeight + y) * this.width +
+				                       (sectionX * this.sectionWidth + x);
 				return this.tiles[indexInTileArray];
 			}
             
             set
 			{
-				int indexInTileArray = (sectionY * this.sectionHeight + y) * this.w +
-				                       (sectionX * this.sectionSize + x);
+				int indexInTileArray = (sectionY * this.sectionHeight + y) * this.width +
+				                       (sectionX * this.sectionWidth + x);
 				
                 this.tiles[indexInTileArray] = value;
 			}
@@ -96,14 +96,14 @@ namespace MapTiles
 		{
 			get
 			{
-				// No per-axis check: with w = 256, (256, 0) reads the same tile as (0, 1); only an
+				// No per-axis check: with width = 256, (256, 0) reads the same tile as (0, 1); only an
 				// index past the array throws.
-				int indexInTileArray = x + y * this.w;
+				int indexInTileArray = x + y * this.width;
 				return this.tiles[indexInTileArray];
 			}
 		    set
 			{
-				int indexInTileArray = x + y * this.w;
+				int indexInTileArray = x + y * this.width;
                 
 				this.tiles[indexInTileArray] = value;
 			}
@@ -122,15 +122,15 @@ namespace MapTiles
 			{
 				// Sections are numbered row by row: with 4 section columns, index 9 is column 1,
 				// row 2.
-				int inSectionX = sectionIndex % this.horizontalSectionCount;
-				int inSectionY = sectionIndex / this.horizontalSectionCount;
-				return this[inSectionX, inSectionY, x, y];
+				int sectionX = sectionIndex % this.horizontalSectionCount;
+				int sectionY = sectionIndex / this.horizontalSectionCount;
+				return this[sectionX, sectionY, x, y];
 			}
 			set
 			{
-				int inSectionX = sectionIndex % this.horizontalSectionCount;
-				int inSectionY = sectionIndex / this.horizontalSectionCount;
-				this[inSectionX, inSectionY, x, y] = value;
+				int sectionX = sectionIndex % this.horizontalSectionCount;
+				int sectionY = sectionIndex / this.horizontalSectionCount;
+				this[sectionX, sectionY, x, y] = value;
 			}
 		}
 		
@@ -139,7 +139,7 @@ namespace MapTiles
 		/// </summary>
 		public PixelAccessor Accessor
 		{
-			get { return this.myTileInfoIterator; }
+			get { return this.pixelAccessor; }
 		}
 
 	    /// <summary>
@@ -163,7 +163,7 @@ namespace MapTiles
 	    /// </summary>
 	    public int Width
 	    {
-	        get { return this.w; }
+	        get { return this.width; }
 	    }
 
 
@@ -176,10 +176,10 @@ namespace MapTiles
 		/// <param name="sectionHeight">height of a section</param>
 		public TileGrid(int width, int height, int sectionWidth, int sectionHeight)
 		{
-			this.w = width;
-			this.h = height;
+			this.width = width;
+			this.height = height;
 			this.sectionHeight = sectionHeight;
-			this.sectionSize = sectionWidth;
+			this.sectionWidth = sectionWidth;
 		    // Integer division: a 100-tile width with 32-tile sections gives 3 columns and leaves
 		    // the last 4 tiles outside any section. A section size of 0 throws
 		    // DivideByZeroException.
@@ -187,7 +187,7 @@ namespace MapTiles
 		    this.horizontalSectionCount = width / sectionWidth;
 			// Every slot holds default(Tile) until a loader fills it.
 			this.tiles = new Tile[width*height];
-			this.myTileInfoIterator = new PixelAccessor(this);
+			this.pixelAccessor = new PixelAccessor(this);
 		}
 	}
 
