@@ -295,26 +295,26 @@ namespace MapTiles
         {
             if (this.myTopMap != null)
             {
-                byte oldArea;
+                byte oldTexture;
                 ReplaceDialog dialog = new ReplaceDialog();
                 dialog.ShowDialog();
                 String oa = dialog.OldValue;
                 String na = dialog.NewValue;
                 dialog.Dispose();
-                if (!Byte.TryParse(oa, out oldArea))
+                if (!Byte.TryParse(oa, out oldTexture))
                 {
 					MessageBox.Show("Value to replace is incorrect !");
                     return;
                 }
-                byte newArea;
-                if (!Byte.TryParse(na, out newArea))
+                byte newTexture;
+                if (!Byte.TryParse(na, out newTexture))
                 {
                     MessageBox.Show("New value is incorrect !");
                     return;
                 }
 
-                int count = MapFileIO.ReplaceSecondaryCode(myTopMap, oldArea, newArea);
-                MessageBox.Show("Texture " + oldArea + " was replaced by " + newArea + " on " + count + " tiles.\nDon't forget to save your map.");
+                int count = MapFileIO.ReplaceSecondaryCode(myTopMap, oldTexture, newTexture);
+                MessageBox.Show("Texture " + oldTexture + " was replaced by " + newTexture + " on " + count + " tiles.\nDon't forget to save your map.");
             }
         }
 
@@ -683,12 +683,12 @@ namespace MapTiles
 		private void setNavigationRectangle(MouseEventArgs e)
 		{
 		    //the fullImage file can be smaller than the image displayed on this panel.
-			float screenBasedXClickScale = (float)e.X / (float)this.picThumbNavigator.Width;
-			float screenBasedYClickScale = (float)e.Y / (float)this.picThumbNavigator.Height;
+			float screenBasedXClickScale = (float)e.X / this.picThumbNavigator.Width;
+			float screenBasedYClickScale = (float)e.Y / this.picThumbNavigator.Height;
 			
 		    //correcting a round problem	    
-		    int zoomedXView = (int) Math.Floor((picMainView.Width * this.zoomFactor));
-			int zoomedYView = (int) Math.Floor((picMainView.Height * this.zoomFactor));
+		    int zoomedXView = (int) Math.Floor(picMainView.Width * this.zoomFactor);
+			int zoomedYView = (int) Math.Floor(picMainView.Height * this.zoomFactor);
             //computing new (upper left) coords to center navigation view on the clicking coords.	
    			int xStart = (int)(myImg.Width * screenBasedXClickScale) - zoomedXView / 2;
             if (xStart < 0) { xStart = 0; }

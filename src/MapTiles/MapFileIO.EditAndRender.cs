@@ -15,10 +15,10 @@ namespace MapTiles
         /// </summary>
         static public TileGrid ExtractTileRegion(TileGrid grid, Int32 fromX, Int32 fromY, Int32 toX, Int32 toY)
         {
-            Int32 fromColumn = (Int32)Math.Floor((Double)fromX / (Double)grid.SectionWidth);
-            Int32 fromRow = (Int32)Math.Floor((Double)fromY / (Double)grid.SectionHeight);
-            Int32 toColumn = (Int32)Math.Floor((Double)toX / (Double)grid.SectionWidth);
-            Int32 toRow = (Int32)Math.Floor((Double)toY / (Double)grid.SectionHeight);
+            Int32 fromColumn = (Int32)Math.Floor((Double)fromX / grid.SectionWidth);
+            Int32 fromRow = (Int32)Math.Floor((Double)fromY / grid.SectionHeight);
+            Int32 toColumn = (Int32)Math.Floor((Double)toX / grid.SectionWidth);
+            Int32 toRow = (Int32)Math.Floor((Double)toY / grid.SectionHeight);
             return CopyRegion(grid, fromColumn, fromRow, toColumn, toRow);
         }
         /// <summary>
